@@ -1,0 +1,101 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+public class Weapon_Dictionary
+{
+    public Dictionary<string, WeaponStats> Weapons = new Dictionary<string, WeaponStats>();
+
+    public Weapon_Dictionary(string fileString)
+    {
+        var f = fileString.Split("\n");
+        Debug.Log(f[2]);
+        Debug.Log(f.Length);
+        for (int i = 1; i < f.Length-1; i++)
+        {
+            var l = f[i].Split(',');
+            if (l[0].Length > 0)
+            {
+                if (l[0] != "Grimoire")
+                {
+                    Weapons.Add(l[0], new WeaponStats(l));
+                }
+            }
+        }
+    }
+
+
+    public class WeaponStats
+    {
+        public string Name;
+        public string weapon_type;
+
+        public float crit_chance;
+        public float crit_power;
+
+        public float attack_speed;
+        public float multishot;
+        public float magazine;
+        public float reload;
+
+        public float status;
+
+        public string attack_type;
+        public float combo;
+        public float status_duration;
+        public float status_damage;
+        public float bane;
+        public float punch_through;
+        public float damage_boost;
+        public float status_stack_damage;
+
+        public Dictionary<string, float> damage = new Dictionary<string, float>();
+
+        public WeaponStats(string[] row)
+        {
+            Name = row[0];
+            weapon_type = row[1];
+            crit_chance = float.Parse(row[2].TrimEnd('%')) / 100;
+            crit_power = float.Parse(row[3]);
+            attack_speed = float.Parse(row[4]);
+            multishot = float.Parse(row[5]);
+            magazine = float.Parse(row[6]);
+            reload = float.Parse(row[7]);
+            status = float.Parse(row[8].TrimEnd('%')) / 100;
+
+            // Initialize the dictionary
+            damage = new Dictionary<string, float>();
+
+            // Add non-zero values to the dictionary with their corresponding names in English
+            AddDamageIfNotZero("Impact", float.Parse(row[9]));
+            AddDamageIfNotZero("Puncture", float.Parse(row[10]));
+            AddDamageIfNotZero("Slash", float.Parse(row[11]));
+            AddDamageIfNotZero("Heat", float.Parse(row[12]));
+            AddDamageIfNotZero("Cold", float.Parse(row[13]));
+            AddDamageIfNotZero("Electric", float.Parse(row[14]));
+            AddDamageIfNotZero("Toxin", float.Parse(row[15]));
+            AddDamageIfNotZero("Gas", float.Parse(row[16]));
+            AddDamageIfNotZero("Viral", float.Parse(row[17]));
+            AddDamageIfNotZero("Corrosive", float.Parse(row[18]));
+            AddDamageIfNotZero("Blast", float.Parse(row[19]));
+            AddDamageIfNotZero("Magnetic", float.Parse(row[20]));
+            AddDamageIfNotZero("Radiation", float.Parse(row[21]));
+            AddDamageIfNotZero("TrueDamage", float.Parse(row[22]));
+            AddDamageIfNotZero("VoidDamage", float.Parse(row[23]));
+
+            attack_type = row[24].TrimEnd('\r', '\n');
+
+            void AddDamageIfNotZero(string key, float value)
+            {
+                if (value != 0)
+                {
+                    damage.Add(key, value);
+                }
+            }            
+        }
+
+        public WeaponStats()
+        {
+        }
+    }
+}
