@@ -95,6 +95,7 @@ public class DPS_Calculations : MonoBehaviour {
 	    //Loop through combinations
 	    float TTK_to_kill = (foe.health / Armour_Effect_calc(foe.armour, external_armour_strip) + (foe.shields / 0.25f)) / damage_second_1 * global_multipliers(0);
 	    float best_result = 0f;
+	    Dictionary<string, float> best_details = elemental_damage_details;
 
 	    for (int i = 0; i < elements_to_combine.Length; i++) {
 		for (int j = i + 1; j < elements_to_combine.Length; j++) {
@@ -214,11 +215,13 @@ public class DPS_Calculations : MonoBehaviour {
 		    float total_damage = (diminishing_returns(TTK_to_kill) + damage_second_1 + toxin_calc()) * global_multipliers(0.0f) * Armour_Effect_calc(foe.armour, corrosive_armour_effect(TTK_to_kill));
 		    if (total_damage > best_result) {
 			best_result = total_damage;
+			best_details = elemental_damage_details;
 			status_1 = s1;
 			status_2 = s2;
 		    }
 		}
 	    }
+	    elemental_damage_details = best_details;
 	}
 
 	//Summing everything, excluding Damage Time Cascadia

@@ -6,7 +6,15 @@ using TMPro;
 
 public class Load_File : MonoBehaviour
 {
-    
+    public static Weapon_Dictionary Load_Weapons(string file_name)
+    {
+        return new Weapon_Dictionary(Resources.Load<TextAsset>(file_name).text);
+    }
+
+    public static Mod_Dictionary Load_Mods(string file_name)
+    {
+        return new Mod_Dictionary(Resources.Load<TextAsset>(file_name).text);
+    }
 }
 
 public class Mod_Dictionary

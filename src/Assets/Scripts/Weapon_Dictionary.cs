@@ -72,7 +72,7 @@ public class Weapon_Dictionary
             AddDamageIfNotZero("Slash", float.Parse(row[11]));
             AddDamageIfNotZero("Heat", float.Parse(row[12]));
             AddDamageIfNotZero("Cold", float.Parse(row[13]));
-            AddDamageIfNotZero("Electric", float.Parse(row[14]));
+            AddDamageIfNotZero("Electricity", float.Parse(row[14]));
             AddDamageIfNotZero("Toxin", float.Parse(row[15]));
             AddDamageIfNotZero("Gas", float.Parse(row[16]));
             AddDamageIfNotZero("Viral", float.Parse(row[17]));

@@ -1,0 +1,55 @@
+// The calculator's scene, built in code as the Unity editor holds it, its public fields wired as the inspector would;
+// the example and the tests build it here.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+public class Scene
+{
+    public GameObject canvas = new GameObject("Canvas");
+    public Cascadia_Empowered_Calc calc;
+
+    public Scene()
+    {
+        calc = Add<Cascadia_Empowered_Calc>("Calculator");
+        calc.weapon_selections = new TMP_InputField[] { Add<TMP_InputField>("Weapon 1"), Add<TMP_InputField>("Weapon 2"), Add<TMP_InputField>("Weapon 3") };
+        calc.weapon_type_input = Add<TMP_Dropdown>("Weapon Type");
+        calc.weapon_type_input.AddOptions(new List<string> { "Rifle", "Shotgun", "Secondary", "Melee" });
+        calc.foe_selection = Add<TMP_Dropdown>("Foe");
+        calc.mod_capacity_input = Add<TMP_InputField>("Mod Capacity");
+        calc.mod_slots = Add<TMP_InputField>("Mod Slots");
+        calc.combo_input = Add<TMP_InputField>("Combo");
+        calc.external_armour_strip = Add<TMP_InputField>("Armour Strip");
+        calc.conditional_mods = Add<Toggle>("Conditional Mods");
+        calc.sim_all_bool = Add<Toggle>("Sim All");
+        calc.loading_bar = Add<Slider>("Loading Bar");
+        calc.Top_Values = new TMP_Text[] { Add<TMP_Text>("Best Weapon"), Add<TMP_Text>("Best Mods"), Add<TMP_Text>("Kill Time") };
+        calc.Text_Header = Add("Text_Header");
+
+        // The prefab of a mod row, outside the scene
+        calc.mod_display = new GameObject("Mod Display");
+        new GameObject("Text (TMP)").AddComponent<TMP_Text>().transform.SetParent(calc.mod_display.transform);
+    }
+
+    private GameObject Add(string name)
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.SetParent(canvas.transform);
+        return obj;
+    }
+
+    private T Add<T>(string name) where T : Component, new()
+    {
+        return Add(name).AddComponent<T>();
+    }
+
+    // Sends Start to every object of the scene, as the engine does when the scene loads
+    public void Start()
+    {
+        foreach (Transform child in canvas.transform)
+        {
+            child.gameObject.SendMessage("Start");
+        }
+    }
+}
