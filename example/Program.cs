@@ -1,7 +1,9 @@
 // The start: builds the calculator's scene, sends Start, prints the foes, then passes the user's clicks and typing on,
 // a command a line from standard input, and prints what the screen then shows.
 using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using TMPro;
 
 Scene scene = new Scene();
@@ -12,8 +14,10 @@ for (int i = 0; i < calc.foe_selection.options.Count; i++)
     Console.WriteLine($"foe {i}: {calc.foe_selection.options[i].text}");
 }
 
+bool quitting = false;
+Application.quitting += () => quitting = true;
 string line;
-while ((line = Console.ReadLine()) != null)
+while (!quitting && (line = Console.ReadLine()) != null)
 {
     string[] words = line.Trim().Split(' ', 2);
     string argument = words.Length > 1 ? words[1].Trim() : "";
@@ -23,7 +27,8 @@ while ((line = Console.ReadLine()) != null)
             string[] field_and_name = argument.Split(' ', 2);
             TMP_InputField field = calc.weapon_selections[int.Parse(field_and_name[0]) - 1];
             field.text = field_and_name.Length > 1 ? field_and_name[1] : "";
-            Console.WriteLine($"weapon {field_and_name[0]}: {field.text}");
+            field.gameObject.GetComponent<Weapon_Valid>().Change_Colour();
+            Console.WriteLine($"weapon {field_and_name[0]}: {field.text} ({(field.gameObject.GetComponent<Image>().color.Equals(Color.green) ? "green" : "red")})");
             break;
         case "type":
             calc.weapon_type_input.value = int.Parse(argument);
@@ -57,8 +62,19 @@ while ((line = Console.ReadLine()) != null)
             calc.Set_Mod_List();
             Print_Results();
             break;
+        case "donthave":
+            calc.Text_Header.transform.Cast<Transform>().ElementAt(int.Parse(argument) - 1).gameObject.GetComponent<Dont_Have>().no_mod();
+            Print_Results();
+            break;
+        case "renew":
+            scene.renew.Renew();
+            Console.WriteLine("every mod is back");
+            break;
+        case "quit":
+            scene.quit.quitt();
+            break;
         default:
-            Console.WriteLine("commands: weapon N NAME, type N, foe N, capacity V, slots V, combo V, strip V, conditional on|off, all on|off, sim");
+            Console.WriteLine("commands: weapon N NAME, type N, foe N, capacity V, slots V, combo V, strip V, conditional on|off, all on|off, sim, donthave N, renew, quit");
             break;
     }
 }

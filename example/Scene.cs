@@ -9,11 +9,18 @@ public class Scene
 {
     public GameObject canvas = new GameObject("Canvas");
     public Cascadia_Empowered_Calc calc;
+    public Renew_Mods renew;
+    public Quit quit;
 
     public Scene()
     {
         calc = Add<Cascadia_Empowered_Calc>("Calculator");
         calc.weapon_selections = new TMP_InputField[] { Add<TMP_InputField>("Weapon 1"), Add<TMP_InputField>("Weapon 2"), Add<TMP_InputField>("Weapon 3") };
+        foreach (TMP_InputField weapon_field in calc.weapon_selections)
+        {
+            weapon_field.gameObject.AddComponent<Image>();
+            weapon_field.gameObject.AddComponent<Weapon_Valid>().weapon_list_holder = calc;
+        }
         calc.weapon_type_input = Add<TMP_Dropdown>("Weapon Type");
         calc.weapon_type_input.AddOptions(new List<string> { "Rifle", "Shotgun", "Secondary", "Melee" });
         calc.foe_selection = Add<TMP_Dropdown>("Foe");
@@ -29,7 +36,12 @@ public class Scene
 
         // The prefab of a mod row, outside the scene
         calc.mod_display = new GameObject("Mod Display");
-        new GameObject("Text (TMP)").AddComponent<TMP_Text>().transform.SetParent(calc.mod_display.transform);
+        TMP_Text mod_text = new GameObject("Text (TMP)").AddComponent<TMP_Text>();
+        mod_text.transform.SetParent(calc.mod_display.transform);
+        calc.mod_display.AddComponent<Dont_Have>().mod_name = mod_text;
+
+        renew = Add<Renew_Mods>("Renew Mods");
+        quit = Add<Quit>("Quit");
     }
 
     private GameObject Add(string name)

@@ -1,0 +1,56 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Xunit;
+using static Test_Scene;
+
+public class Scene_Button_Tests
+{
+    [Fact]
+    public void Weapon_Valid_colours_a_known_weapon_green_and_an_unknown_one_red()
+    {
+        Scene scene = Started(Project_Folder);
+        scene.calc.weapon_selections[0].text = "Braton Prime";
+        scene.calc.weapon_selections[1].text = "Braton Primo";
+
+        foreach (TMP_InputField field in scene.calc.weapon_selections.Take(2))
+        {
+            field.gameObject.GetComponent<Weapon_Valid>().Change_Colour();
+        }
+
+        Assert.Equal(Color.green, scene.calc.weapon_selections[0].gameObject.GetComponent<Image>().color);
+        Assert.Equal(Color.red, scene.calc.weapon_selections[1].gameObject.GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void A_mod_marked_as_missing_is_left_out_until_Renew()
+    {
+        Scene scene = Started(Project_Folder);
+        scene.calc.weapon_selections[0].text = "Braton Prime";
+        scene.calc.foe_selection.value = 4;
+        scene.calc.mod_slots.text = "4";
+        scene.calc.Set_Mod_List();
+        string first_mod = Mod_Rows(scene)[0];
+
+        scene.calc.Text_Header.transform.Cast<Transform>().First().gameObject.GetComponent<Dont_Have>().no_mod();
+        Assert.DoesNotContain(first_mod, Mod_Rows(scene));
+        scene.calc.Set_Mod_List();
+        Assert.DoesNotContain(first_mod, Mod_Rows(scene));
+
+        scene.renew.Renew();
+        scene.calc.Set_Mod_List();
+        Assert.Contains(first_mod, Mod_Rows(scene));
+    }
+
+    [Fact]
+    public void Quit_raises_quitting()
+    {
+        bool quitting = false;
+        Application.quitting += () => quitting = true;
+
+        new Scene().quit.quitt();
+
+        Assert.True(quitting);
+    }
+}
