@@ -14,7 +14,7 @@ public class Damage {
     public double slash;
     public double heat;
     public double cold;
-    public double electric;
+    public double electricity;
     public double toxin;
     public double gas;
     public double viral;
@@ -23,7 +23,7 @@ public class Damage {
     public double magnetic;
     public double radiation;
     public double trueDamage;
-    public double voidDamage;
+    public double @void;
 
 }
 
@@ -90,7 +90,7 @@ public class Grab_Weapons : MonoBehaviour {
 		Debug.Log($"Name: {weapon.name}, Type: {weapon.type}, Crit Chance: {weapon.criticalChance}%, Crit Multiplier: {weapon.criticalMultiplier}, Fire Rate: {weapon.fireRate}, Multishot: {weapon.multishot}, Magazine Size: {weapon.magazineSize}, Reload Time: {weapon.reloadTime}");
 		foreach (Attack attack in weapon.attacks) {
 		    Debug.Log($"Attack: {attack.name}, Status Chance: {attack.status_chance}%");
-		    Debug.Log($"Impact: {attack.damage.impact}, Puncture: {attack.damage.puncture}, Slash: {attack.damage.slash}, Heat: {attack.damage.heat}, Cold: {attack.damage.cold}, Electric: {attack.damage.electric}, Toxin: {attack.damage.toxin}, Gas: {attack.damage.gas}, Viral: {attack.damage.viral}, Corrosive: {attack.damage.corrosive}, Blast: {attack.damage.blast}, Magnetic: {attack.damage.magnetic}, Radiation: {attack.damage.radiation}, True: {attack.damage.trueDamage}, Void: {attack.damage.voidDamage}");
+		    Debug.Log($"Impact: {attack.damage.impact}, Puncture: {attack.damage.puncture}, Slash: {attack.damage.slash}, Heat: {attack.damage.heat}, Cold: {attack.damage.cold}, Electric: {attack.damage.electricity}, Toxin: {attack.damage.toxin}, Gas: {attack.damage.gas}, Viral: {attack.damage.viral}, Corrosive: {attack.damage.corrosive}, Blast: {attack.damage.blast}, Magnetic: {attack.damage.magnetic}, Radiation: {attack.damage.radiation}, True: {attack.damage.trueDamage}, Void: {attack.damage.@void}");
 		}
 	    }
 	}
@@ -120,19 +120,19 @@ public class Grab_Weapons : MonoBehaviour {
 
 		    if (weapon.category != "Secondary" || weapon.type == "Throwing") {
 			if (attack.name == "Normal Attack" || attack.name == "Charged Shot" || attack.name == "Unzoomed" || attack.name == "Beam") {
-			    writer.WriteLine($"{weapon.name},{weapon.type},{weapon.criticalChance},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{attack.status_chance},{attack.damage.impact},{attack.damage.puncture},{attack.damage.slash},{attack.damage.heat},{attack.damage.cold},{attack.damage.electric},{attack.damage.toxin},{attack.damage.gas},{attack.damage.viral},{attack.damage.corrosive},{attack.damage.blast},{attack.damage.magnetic},{attack.damage.radiation},{attack.damage.trueDamage},{attack.damage.voidDamage},{weapon.trigger}");
+			    writer.WriteLine($"{weapon.name},{weapon.type},{weapon.criticalChance * 100},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{attack.status_chance},{attack.damage.impact},{attack.damage.puncture},{attack.damage.slash},{attack.damage.heat},{attack.damage.cold},{attack.damage.electricity},{attack.damage.toxin},{attack.damage.gas},{attack.damage.viral},{attack.damage.corrosive},{attack.damage.blast},{attack.damage.magnetic},{attack.damage.radiation},{attack.damage.trueDamage},{attack.damage.@void},{weapon.trigger}");
 			}
 			else if (combined.name == "Combined Attack") {
-			    writer.WriteLine($"{weapon.name},{weapon.type},{weapon.criticalChance},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{combined.status_chance},{combined.damage.impact},{combined.damage.puncture},{combined.damage.slash},{combined.damage.heat},{combined.damage.cold},{combined.damage.electric},{combined.damage.toxin},{combined.damage.gas},{combined.damage.viral},{combined.damage.corrosive},{combined.damage.blast},{combined.damage.magnetic},{combined.damage.radiation},{combined.damage.trueDamage},{combined.damage.voidDamage},{weapon.trigger}");
+			    writer.WriteLine($"{weapon.name},{weapon.type},{weapon.criticalChance * 100},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{combined.status_chance},{combined.damage.impact},{combined.damage.puncture},{combined.damage.slash},{combined.damage.heat},{combined.damage.cold},{combined.damage.electricity},{combined.damage.toxin},{combined.damage.gas},{combined.damage.viral},{combined.damage.corrosive},{combined.damage.blast},{combined.damage.magnetic},{combined.damage.radiation},{combined.damage.trueDamage},{combined.damage.@void},{weapon.trigger}");
 			}
 
 		    }
 		    else {
 			if (attack.name == "Normal Attack" || attack.name == "Charged Shot" || attack.name == "Unzoomed" || attack.name == "Beam") {
-			    writer.WriteLine($"{weapon.name},{weapon.category},{weapon.criticalChance},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{attack.status_chance},{attack.damage.impact},{attack.damage.puncture},{attack.damage.slash},{attack.damage.heat},{attack.damage.cold},{attack.damage.electric},{attack.damage.toxin},{attack.damage.gas},{attack.damage.viral},{attack.damage.corrosive},{attack.damage.blast},{attack.damage.magnetic},{attack.damage.radiation},{attack.damage.trueDamage},{attack.damage.voidDamage},{weapon.trigger}");
+			    writer.WriteLine($"{weapon.name},{weapon.category},{weapon.criticalChance * 100},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{attack.status_chance},{attack.damage.impact},{attack.damage.puncture},{attack.damage.slash},{attack.damage.heat},{attack.damage.cold},{attack.damage.electricity},{attack.damage.toxin},{attack.damage.gas},{attack.damage.viral},{attack.damage.corrosive},{attack.damage.blast},{attack.damage.magnetic},{attack.damage.radiation},{attack.damage.trueDamage},{attack.damage.@void},{weapon.trigger}");
 			}
 			else if (combined.name == "Combined Attack") {
-			    writer.WriteLine($"{weapon.name},{weapon.category},{weapon.criticalChance},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{combined.status_chance},{combined.damage.impact},{combined.damage.puncture},{combined.damage.slash},{combined.damage.heat},{combined.damage.cold},{combined.damage.electric},{combined.damage.toxin},{combined.damage.gas},{combined.damage.viral},{combined.damage.corrosive},{combined.damage.blast},{combined.damage.magnetic},{combined.damage.radiation},{combined.damage.trueDamage},{combined.damage.voidDamage},{weapon.trigger}");
+			    writer.WriteLine($"{weapon.name},{weapon.category},{weapon.criticalChance * 100},{weapon.criticalMultiplier},{weapon.fireRate},{weapon.multishot},{weapon.magazineSize},{weapon.reloadTime},{combined.status_chance},{combined.damage.impact},{combined.damage.puncture},{combined.damage.slash},{combined.damage.heat},{combined.damage.cold},{combined.damage.electricity},{combined.damage.toxin},{combined.damage.gas},{combined.damage.viral},{combined.damage.corrosive},{combined.damage.blast},{combined.damage.magnetic},{combined.damage.radiation},{combined.damage.trueDamage},{combined.damage.@void},{weapon.trigger}");
 			}
 		    }
 		}
@@ -162,7 +162,7 @@ public class Grab_Weapons : MonoBehaviour {
                 slash = arrowImpact.damage.slash + arrowExplosion.damage.slash,
                 heat = arrowImpact.damage.heat + arrowExplosion.damage.heat,
                 cold = arrowImpact.damage.cold + arrowExplosion.damage.cold,
-                electric = arrowImpact.damage.electric + arrowExplosion.damage.electric,
+                electricity = arrowImpact.damage.electricity + arrowExplosion.damage.electricity,
                 toxin = arrowImpact.damage.toxin + arrowExplosion.damage.toxin,
                 gas = arrowImpact.damage.gas + arrowExplosion.damage.gas,
                 viral = arrowImpact.damage.viral + arrowExplosion.damage.viral,
@@ -171,7 +171,7 @@ public class Grab_Weapons : MonoBehaviour {
                 magnetic = arrowImpact.damage.magnetic + arrowExplosion.damage.magnetic,
                 radiation = arrowImpact.damage.radiation + arrowExplosion.damage.radiation,
                 trueDamage = arrowImpact.damage.trueDamage + arrowExplosion.damage.trueDamage,
-                voidDamage = arrowImpact.damage.voidDamage + arrowExplosion.damage.voidDamage
+                @void = arrowImpact.damage.@void + arrowExplosion.damage.@void
             }
         };
 
