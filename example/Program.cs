@@ -70,11 +70,15 @@ while (!quitting && (line = Console.ReadLine()) != null)
             scene.renew.Renew();
             Console.WriteLine("every mod is back");
             break;
+        case "grab":
+            scene.grab.Grab_Weapons_From_API();
+            Console.WriteLine(scene.canvas.transform.Find("Grab Weapons") == null ? "the grab button is gone" : "the grab button is still there");
+            break;
         case "quit":
             scene.quit.quitt();
             break;
         default:
-            Console.WriteLine("commands: weapon N NAME, type N, foe N, capacity V, slots V, combo V, strip V, conditional on|off, all on|off, sim, donthave N, renew, quit");
+            Console.WriteLine("commands: weapon N NAME, type N, foe N, capacity V, slots V, combo V, strip V, conditional on|off, all on|off, sim, donthave N, renew, grab, quit");
             break;
     }
 }

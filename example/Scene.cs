@@ -11,6 +11,7 @@ public class Scene
     public Cascadia_Empowered_Calc calc;
     public Renew_Mods renew;
     public Quit quit;
+    public Grab_Weapons grab;
 
     public Scene()
     {
@@ -42,6 +43,8 @@ public class Scene
 
         renew = Add<Renew_Mods>("Renew Mods");
         quit = Add<Quit>("Quit");
+        grab = Add<Grab_Weapons>("Grab Weapons");
+        grab.button_to_destroy = grab.gameObject;
     }
 
     private GameObject Add(string name)
