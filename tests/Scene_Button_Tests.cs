@@ -26,11 +26,7 @@ public class Scene_Button_Tests
     [Fact]
     public void A_mod_marked_as_missing_is_left_out_until_Renew()
     {
-        Scene scene = Started(Project_Folder);
-        scene.calc.weapon_selections[0].text = "Braton Prime";
-        scene.calc.foe_selection.value = 4;
-        scene.calc.mod_slots.text = "4";
-        scene.calc.Set_Mod_List();
+        Scene scene = Braton_Prime_Simmed();
         string first_mod = Mod_Rows(scene)[0];
 
         scene.calc.Text_Header.transform.Cast<Transform>().First().gameObject.GetComponent<Dont_Have>().no_mod();

@@ -43,6 +43,17 @@ public static class Test_Scene
         return scene;
     }
 
+    // The sim clicked in the started scene for Braton Prime against Corpus Crewman, with four mod slots
+    public static Scene Braton_Prime_Simmed()
+    {
+        Scene scene = Started(Project_Folder);
+        scene.calc.weapon_selections[0].text = "Braton Prime";
+        scene.calc.foe_selection.value = 4;
+        scene.calc.mod_slots.text = "4";
+        scene.calc.Set_Mod_List();
+        return scene;
+    }
+
     public static string[] Mod_Rows(Scene scene)
     {
         return scene.calc.Text_Header.transform.Cast<Transform>().Select(row => row.Find("Text (TMP)").gameObject.GetComponent<TMP_Text>().text).ToArray();

@@ -107,16 +107,16 @@ namespace UnityEngine
         private Transform parent;
         private List<Transform> children = new List<Transform>();
 
-        public Transform Find(string n)
+        public Transform Find(string child_name)
         {
-            return children.FirstOrDefault(child => child.gameObject.name == n);
+            return children.FirstOrDefault(child => child.gameObject.name == child_name);
         }
 
-        public void SetParent(Transform p)
+        public void SetParent(Transform new_parent)
         {
             parent?.children.Remove(this);
-            parent = p;
-            p?.children.Add(this);
+            parent = new_parent;
+            new_parent?.children.Add(this);
         }
 
         // The children as they stand now, so that a loop may destroy them
