@@ -95,9 +95,9 @@ void Print_Results()
     {
         Console.WriteLine(text.text.TrimEnd('\n'));
     }
-    int row = 1;
-    foreach (Transform mod_row in calc.Text_Header.transform)
+    string[] rows = scene.Mod_Rows();
+    for (int i = 0; i < rows.Length; i++)
     {
-        Console.WriteLine($"row {row++}: {mod_row.Find("Text (TMP)").gameObject.GetComponent<TMP_Text>().text}");
+        Console.WriteLine($"row {i + 1}: {rows[i]}");
     }
 }

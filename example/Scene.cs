@@ -1,6 +1,7 @@
 // The calculator's scene, built in code as the Unity editor holds it, its public fields wired as the inspector would;
 // the example and the tests build it here.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -57,6 +58,12 @@ public class Scene
     private T Add<T>(string name) where T : Component, new()
     {
         return Add(name).AddComponent<T>();
+    }
+
+    // The mod names that the rows under Text_Header show, top to bottom
+    public string[] Mod_Rows()
+    {
+        return calc.Text_Header.transform.Cast<Transform>().Select(row => row.Find("Text (TMP)").gameObject.GetComponent<TMP_Text>().text).ToArray();
     }
 
     // Sends Start to every object of the scene, as the engine does when the scene loads

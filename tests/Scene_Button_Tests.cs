@@ -27,16 +27,16 @@ public class Scene_Button_Tests
     public void A_mod_marked_as_missing_is_left_out_until_Renew()
     {
         Scene scene = Braton_Prime_Simmed();
-        string first_mod = Mod_Rows(scene)[0];
+        string first_mod = scene.Mod_Rows()[0];
 
         scene.calc.Text_Header.transform.Cast<Transform>().First().gameObject.GetComponent<Dont_Have>().no_mod();
-        Assert.DoesNotContain(first_mod, Mod_Rows(scene));
+        Assert.DoesNotContain(first_mod, scene.Mod_Rows());
         scene.calc.Set_Mod_List();
-        Assert.DoesNotContain(first_mod, Mod_Rows(scene));
+        Assert.DoesNotContain(first_mod, scene.Mod_Rows());
 
         scene.renew.Renew();
         scene.calc.Set_Mod_List();
-        Assert.Contains(first_mod, Mod_Rows(scene));
+        Assert.Contains(first_mod, scene.Mod_Rows());
     }
 
     [Fact]

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Runtime.CompilerServices;
-using UnityEngine;
-using TMPro;
 using Xunit;
 
 // The tests share the working folder, standard output and PlayerPrefs, so they run one at a time
@@ -52,10 +49,5 @@ public static class Test_Scene
         scene.calc.mod_slots.text = "4";
         scene.calc.Set_Mod_List();
         return scene;
-    }
-
-    public static string[] Mod_Rows(Scene scene)
-    {
-        return scene.calc.Text_Header.transform.Cast<Transform>().Select(row => row.Find("Text (TMP)").gameObject.GetComponent<TMP_Text>().text).ToArray();
     }
 }
