@@ -78,7 +78,7 @@ public class DPS_Calculations : MonoBehaviour {
 	//Boom == Ammo Numerical Benefit Modifier
 	float boom = 0f;
 	//Do not include throwing weapons, i.e. no ammo
-	if (_weapon_stats.weapon_type == "Throwing" && total_mod_values.damage.ContainsKey("Boom")) {
+	if (_weapon_stats.weapon_type != "Throwing" && total_mod_values.damage.ContainsKey("Boom")) {
 	    boom = (200) * modded_attacks_per_second * modded_multishot * (1 + total_mod_values.bane);
 	}
 
@@ -93,7 +93,7 @@ public class DPS_Calculations : MonoBehaviour {
 	string[] elements_to_combine = new string[] {"Cold", "Electricity", "Heat", "Toxin"}.Where(element => damage_details.Keys.ToArray().Contains(element)).ToArray();
 	if (elements_to_combine.Length > 1) {
 	    //Loop through combinations
-	    float TTK_to_kill = (foe.health / Armour_Effect_calc(foe.armour, external_armour_strip) + (foe.shields / 0.25f)) / damage_second_1 * global_multipliers(0);
+	    float TTK_to_kill = (foe.health / Armour_Effect_calc(foe.armour, external_armour_strip) + (foe.shields / 0.25f)) / (damage_second_1 * global_multipliers(0));
 	    float best_result = 0f;
 	    Dictionary<string, float> best_details = elemental_damage_details;
 
@@ -336,7 +336,7 @@ public class DPS_Calculations : MonoBehaviour {
 			details.Add(type, physical_damage * (1f + mod_value));
 		    }
 		    else if (_weapon_stats.damage.TryGetValue(type, out float elemental_damage)) {
-			details.Add(type, (elemental_damage + base_damage) * mod_value);
+			details.Add(type, elemental_damage + base_damage * mod_value);
 		    }
 		    else {
 			details.Add(type, base_damage * mod_value);
@@ -360,7 +360,7 @@ public class DPS_Calculations : MonoBehaviour {
 			dot_damage += base_damage * effect;
 		    }
 		    else {
-			float type_boost = total_mod_values.damage.TryGetValue(dot_type, out float boost_value) ? boost_value : 1f;
+			float type_boost = total_mod_values.damage.TryGetValue(dot_type, out float boost_value) ? 1f + boost_value : 1f;
 			dot_damage += base_damage * type_boost * effect;
 		    }
 		}
@@ -368,7 +368,7 @@ public class DPS_Calculations : MonoBehaviour {
 	    dot_damage /= modded_multishot;
 	    dot_damage /= modded_attacks_per_second;
 	    dot_damage *= 1f + total_mod_values.bane;
-	    dot_damage *= total_mod_values.status_damage;
+	    dot_damage *= 1f + total_mod_values.status_damage;
 	    return dot_damage;
 	}
 
