@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using TMPro;
@@ -33,17 +34,17 @@ public class Mod_Dictionary
                 if (!String.IsNullOrEmpty(values[1]))
                 {
                     effects.Add(values[1]);
-                    values_to_modify.Add(float.Parse(values[2]));
+                    values_to_modify.Add(float.Parse(values[2], CultureInfo.InvariantCulture));
                 }
                 if (!String.IsNullOrEmpty(values[3]))
                 {
                     effects.Add(values[3]);
-                    values_to_modify.Add(float.Parse(values[4]));
+                    values_to_modify.Add(float.Parse(values[4], CultureInfo.InvariantCulture));
                 }
                 if (!String.IsNullOrEmpty(values[5]))
                 {
                     effects.Add(values[5]);
-                    values_to_modify.Add(float.Parse(values[6]));
+                    values_to_modify.Add(float.Parse(values[6], CultureInfo.InvariantCulture));
                 }
                 mod_list.Add(values[0], new ModDetails(effects, values_to_modify, int.Parse(values[7])));
             }
