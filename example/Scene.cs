@@ -33,12 +33,12 @@ public class Scene
         calc.conditional_mods = Add<Toggle>("Conditional Mods");
         calc.sim_all_bool = Add<Toggle>("Sim All");
         calc.loading_bar = Add<Slider>("Loading Bar");
-        calc.Top_Values = new TMP_Text[] { Add<TMP_Text>("Best Weapon"), Add<TMP_Text>("Best Mods"), Add<TMP_Text>("Kill Time") };
+        calc.Top_Values = new TMP_Text[] { Add<TextMeshProUGUI>("Best Weapon"), Add<TextMeshProUGUI>("Best Mods"), Add<TextMeshProUGUI>("Kill Time") };
         calc.Text_Header = Add("Text_Header");
 
         // The prefab of a mod row, outside the scene
         calc.mod_display = new GameObject("Mod Display");
-        TMP_Text mod_text = new GameObject("Text (TMP)").AddComponent<TMP_Text>();
+        TMP_Text mod_text = new GameObject("Text (TMP)").AddComponent<TextMeshProUGUI>();
         mod_text.transform.SetParent(calc.mod_display.transform);
         calc.mod_display.AddComponent<Dont_Have>().mod_name = mod_text;
 

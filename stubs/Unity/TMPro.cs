@@ -5,9 +5,13 @@ using UnityEngine;
 
 namespace TMPro
 {
-    public class TMP_Text : MonoBehaviour
+    public abstract class TMP_Text : MonoBehaviour
     {
         public string text = "";
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
     }
 
     public class TMP_InputField : MonoBehaviour
