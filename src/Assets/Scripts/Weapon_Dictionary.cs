@@ -9,17 +9,17 @@ public class Weapon_Dictionary
 
     public Weapon_Dictionary(string fileString)
     {
-        var f = fileString.Split("\n");
-        Debug.Log(f[2]);
-        Debug.Log(f.Length);
-        for (int i = 1; i < f.Length-1; i++)
+        var lines = fileString.Split("\n");
+        Debug.Log(lines[2]);
+        Debug.Log(lines.Length);
+        for (int i = 1; i < lines.Length-1; i++)
         {
-            var l = f[i].Split(',');
-            if (l[0].Length > 0)
+            var row = lines[i].Split(',');
+            if (row[0].Length > 0)
             {
-                if (l[0] != "Grimoire")
+                if (row[0] != "Grimoire")
                 {
-                    Weapons.Add(l[0], new WeaponStats(l));
+                    Weapons.Add(row[0], new WeaponStats(row));
                 }
             }
         }
