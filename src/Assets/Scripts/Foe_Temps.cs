@@ -17,8 +17,8 @@ public class Foe_Temps
         armour = armor;
         health = HP;
         this.shields = shields;
-        health_percent = (float)HP / (float)(HP + shields);
-        shields_percent = (float)shields / (float)(HP + shields) / .75f;
+        health_percent = (float)HP / (HP + shields);
+        shields_percent = (float)shields / (HP + shields) / .75f;
     }
     public static List<Foe_Temps> foes = new List<Foe_Temps>()
     {
