@@ -279,12 +279,11 @@ public class DPS_Calculations : MonoBehaviour {
 	    }
 	}
 
-	float option_one = damage_second;
 	//Logic Checker
 	//Bug met: DoT ticks with damage, and with enough multishot/attack speed, can overshoot the 7 second limit, which means the damage "lingers" that one more second
 	//I already make sure that multishot/attack speed isn't too high, but I think it's still possible to overshoot the limit
 	//EDIT: Found a way to reduce by confining status DoT. Issue might still be persistent, but it is very rare
-	damage_time_console = option_one;
+	damage_time_console = damage_second;
 
 	// Kill through headshot check
 	//Crit Chance increased if melee, but nothing costs * 0
