@@ -212,7 +212,7 @@ public class DPS_Calculations : MonoBehaviour {
 				}
 		    }
 
-		    float total_damage = (diminishing_returns(TTK_to_kill) + damage_second_1 + toxin_calc()) * global_multipliers(0.0f) * Armour_Effect_calc(foe.armour, corrosive_armour_effect(TTK_to_kill));
+		    float total_damage = (elemental_dot_damage(TTK_to_kill) + damage_second_1 + weakness_bonus()) * global_multipliers(0.0f) * Armour_Effect_calc(foe.armour, corrosive_armour_effect(TTK_to_kill));
 		    if (total_damage > best_result) {
 			best_result = total_damage;
 			best_details = elemental_damage_details;
@@ -225,7 +225,7 @@ public class DPS_Calculations : MonoBehaviour {
 	}
 
 	//Summing everything, excluding Damage Time Cascadia
-	damage_second_1 += toxin_calc();
+	damage_second_1 += weakness_bonus();
 
 	//Agrow exception
 	//Not sure if the Slash DoT thing is on the wiki, but it's part of the game
@@ -244,7 +244,7 @@ public class DPS_Calculations : MonoBehaviour {
 	damage_details.TryGetValue("Slash", out slash_damage);
 	while (foe_health > 0) {
 	    float damage_second_2 = damage_second_1;
-	    damage_second_2 += diminishing_returns(damage_second);
+	    damage_second_2 += elemental_dot_damage(damage_second);
 
 	    //Armour Effect
 	    damage_second_2 *= Armour_Effect_calc(foe.armour, corrosive_armour_effect(damage_second));
@@ -305,7 +305,7 @@ public class DPS_Calculations : MonoBehaviour {
 	    }
 
 	    //Other DoT Damage Before Boosts
-	    float other_dot_damage = diminishing_returns(damage_second);
+	    float other_dot_damage = elemental_dot_damage(damage_second);
 
 	    List<string> vlist = new List<string>();
 	    List<float> flist = new List<float>();
@@ -349,7 +349,7 @@ public class DPS_Calculations : MonoBehaviour {
 	}
 
 	//Damage over time from the elemental status effects at the given second
-	float diminishing_returns(float second) {
+	float elemental_dot_damage(float second) {
 	    string[] dot_types = new string[] {"Electricity", "Heat", "Toxin", "Gas", "Blast"};
 	    float dot_damage = 0f;
 	    foreach (string dot_type in dot_types) {
@@ -412,7 +412,7 @@ public class DPS_Calculations : MonoBehaviour {
 	}
 
 	//Extra damage from the foe's damage type weaknesses and resistances
-	float toxin_calc() {
+	float weakness_bonus() {
 	    float bonus = 0f;
 	    foreach (string type_name in damage_types) {
 		if (elemental_damage_details.TryGetValue(type_name, out float type_value) && foe.damage_taken_modifiers.TryGetValue(type_name, out float taken_modifier)) {
